@@ -47,10 +47,10 @@ public class Enemy : MonoBehaviour
         // the ring radius.
         int angle = Random.Range(-180, 181);
 
-        float limite = 2.1f;
+        float radius = 2.1f;
 
-        float x = limite * Mathf.Cos(-angle);
-        float y = limite * Mathf.Sin(-angle);
+        float x = radius * Mathf.Cos(-angle);
+        float y = radius * Mathf.Sin(-angle);
 
         // Reverses the marker's direction on every hit, so the speed keeps its magnitude and flips
         // sign.
