@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                GMInstance.LostLevel();
+                LostLevel();
             }
         }
     }
