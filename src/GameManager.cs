@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
 
                 Enemy.EInstance.RandomSpawn();
 
-                StartCoroutine(Var());
+                StartCoroutine(ResetWin());
             }
             else
             {
@@ -73,7 +73,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    private IEnumerator Var()
+    private IEnumerator ResetWin()
     {
         // Keeps isWin true for 0.2 seconds, long enough for the trigger exit caused by the move to
         // pass.
